@@ -26,6 +26,13 @@ namespace Evnevo.FRInfoProcessor
         VerifyError,
         Unknown = 999,
     }
+    /// <summary> 集計期間の種類（FRIPBaseInfo.SumPeriodType と比較する） </summary>
+    [ComVisible(true)]
+    public static class FRIPKsnPeriodType
+    {
+        /// <summary> 年度（株主資本等変動計算書を作成しない） </summary>
+        public const short Year = 0;
+    }
     /// <summary> 基本情報 </summary>
     [ComVisible(true)]
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

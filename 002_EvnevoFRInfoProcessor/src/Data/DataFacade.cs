@@ -972,7 +972,7 @@ namespace Evnevo.FRInfoProcessor.Data
     }
 
     /// <summary>
-    /// Fills empty ClassCaption from Caption, forces KmkTitle items with extension on to abstract,
+    /// Fills empty ClassCaption from Caption, forces heading (String) items with extension on to abstract,
     /// and rejects empty names or parents, order &lt;= 0, and duplicate order under the same report
     /// type and parent. The four report roots are exempt from these checks.
     /// </summary>
@@ -996,7 +996,7 @@ namespace Evnevo.FRInfoProcessor.Data
          && !xbi.XbrlUniqueName.EqualsLow( "jpfr-t-cte_StatementsOfChangesInNetAssetsAbstract" ) ){
 
           if( xbi.Abst == false
-           && xbi.ItemType == (int)DeItemType.KmkTitle
+           && xbi.ItemType == (int)DeItemType.String
            && xbi.IsExtend == true ){
             //見出し科目&非抽象&拡張ONなら強制的に抽象とします。
             xbi.Abst = true;

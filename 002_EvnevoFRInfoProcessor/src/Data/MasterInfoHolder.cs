@@ -70,7 +70,7 @@ namespace Evnevo.FRInfoProcessor.Data
             // This requires a prior Load, because list starts as null.
             foreach (MasterInfo mas in this.list!)
             {
-                string? f = string.Join(",", new[] { mas!.MasterCode!, mas.UniqueName!, mas.ParentUniqueName!, mas.Caption!, mas.ClassCaption!
+                string? f = string.Join(",", new[] { mas!.MasterCode.ToString(), mas.UniqueName!, mas.ParentUniqueName!, mas.Caption!, mas.ClassCaption!
                     , mas.Balance.ToString(), mas.ItemType.ToString(), mas.PeriodType.ToString(), mas.Depth.ToString(), mas.Lineage.ToString(), mas.Order.ToString(), mas.Abst.ToString(), mas.OrderType!.ToString() });
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             }

@@ -92,7 +92,7 @@ namespace Evnevo.FRInfoProcessor.Data
                         XbrlCaption = "当期末残高";
                         break;
                     default:
-                        if (SubType == DeSSSubType.Normal)
+                        if (SubType == DeSSSubType.Title)
                         {
                             if (BaseUniqueName.EqualsWOS("jpfr-etax-t-cte_ReserveAbstract"))
                             {

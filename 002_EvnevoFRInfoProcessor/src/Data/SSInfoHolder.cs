@@ -55,7 +55,7 @@ namespace Evnevo.FRInfoProcessor.Data
                 {
                     line = sr.ReadLine()!;
                     // A line wrapped in brackets starts a new section; the previous section's
-                    // record is stored only once the next header arrives.
+                    // record is stored when the next header arrives, the last one after the loop.
                     if(line.StartsWith("[") && line.EndsWith("]"))
                     {
                         hlstr = line;
@@ -75,6 +75,10 @@ namespace Evnevo.FRInfoProcessor.Data
                         // A data line before any header reaches this branch with cinfo still null.
                         cinfo.SetValue(hlstr, line);
                     }
+                }
+                // 最終セクションの情報を格納
+                if(0 < cinfo?.SectionName.Length) {
+                    this.list.Add(cinfo);
                 }
             }
             catch (Exception e)

@@ -70,7 +70,7 @@ namespace Evnevo.FRInfoProcessor.Data
             // This requires a prior Load, because the constructor leaves list null.
             foreach (SumInfo smi in this.list!)
             {
-                string? f = string.Join(",", new [] { smi.Code!, smi.Name!, smi.Amount.ToString(), smi.ReportType.ToString() });
+                string? f = string.Join(",", new [] { smi.Code.ToString(), smi.Name!, smi.Amount.ToString(), smi.ReportType.ToString() });
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             }
 

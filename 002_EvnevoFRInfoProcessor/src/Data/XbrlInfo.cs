@@ -111,7 +111,7 @@ namespace Evnevo.FRInfoProcessor.Data
             this.ItemType = 2;
             // Change titles and normal heading rows are abstract, ItemType 1; rows with amounts
             // are ItemType 2.
-            if (src?.SubType == DeSSSubType.HendoTitle || src?.SubType == DeSSSubType.Normal)
+            if (src?.SubType == DeSSSubType.HendoTitle || src?.SubType == DeSSSubType.Title)
             {
                 this.ItemType = 1;
             }

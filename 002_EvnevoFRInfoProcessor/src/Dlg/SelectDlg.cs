@@ -94,7 +94,7 @@ namespace Evnevo.FRInfoProcessor.Dlg
                     out boolExpandPL,
                     out boolExpandCR,
                     out boolExpandSS);
-                if (ret != FRICResultCode.OK)
+                if (ret != FRICResultCode.Success)
                 {
                     LogUty.ErrRet(ret);
                     return false;
