@@ -174,6 +174,15 @@ namespace Evnevo.FRInfoProcessor.Proc
             return ExtNamespaceBase + ProcResouces.ExtXmlPrefix + "/" + _baseinfo.SumPeriodTo.ToStringWithHyphen();
         }
 
+        /// <summary>
+        /// 期首・期末残高の行が使う期首・期末ラベルのロール（それ以外はnull）
+        /// </summary>
+        private static string periodLabelRole(XbrlInfo x)
+        {
+            return x.NssiSubType == (int)DeSSSubType.ZenkiAmount ? "http://www.xbrl.org/2003/role/periodStartLabel"
+                : x.NssiSubType == (int)DeSSSubType.KimatsuAmount ? "http://www.xbrl.org/2003/role/periodEndLabel" : null;
+        }
+
         private static string orderText(double order)
         {
             return Convert.ToDecimal(order).ToString(CultureInfo.InvariantCulture);
@@ -293,11 +302,10 @@ namespace Evnevo.FRInfoProcessor.Proc
                         }
 
                         //期首・期末の対になる科目は表示リンクの優先ラベルに合わせたラベルも持つ
-                        string role = xbi.NssiSubType == (int)DeSSSubType.ZenkiAmount ? "periodStartLabel"
-                            : xbi.NssiSubType == (int)DeSSSubType.KimatsuAmount ? "periodEndLabel" : null;
+                        string role = periodLabelRole(xbi);
                         if (role != null && periodLabels.Add(id + role))
                         {
-                            sw.WriteLine($"    <link:label xlink:type=\"resource\" xlink:label=\"{lbl}\" xlink:role=\"http://www.xbrl.org/2003/role/{role}\" xml:lang=\"ja\">{xbi.Caption.GetAppliedXmlEscape()}</link:label>");
+                            sw.WriteLine($"    <link:label xlink:type=\"resource\" xlink:label=\"{lbl}\" xlink:role=\"{role}\" xml:lang=\"ja\">{xbi.Caption.GetAppliedXmlEscape()}</link:label>");
                         }
                     }
 
@@ -368,15 +376,8 @@ namespace Evnevo.FRInfoProcessor.Proc
                                 }
                             }
 
-                            string preferred = string.Empty;
-                            if (xbi.NssiSubType == (int)DeSSSubType.ZenkiAmount)
-                            {
-                                preferred = " preferredLabel=\"http://www.xbrl.org/2003/role/periodStartLabel\"";
-                            }
-                            else if (xbi.NssiSubType == (int)DeSSSubType.KimatsuAmount)
-                            {
-                                preferred = " preferredLabel=\"http://www.xbrl.org/2003/role/periodEndLabel\"";
-                            }
+                            string role = periodLabelRole(xbi);
+                            string preferred = role == null ? string.Empty : $" preferredLabel=\"{role}\"";
 
                             sw.WriteLine($"    <link:presentationArc xlink:type=\"arc\" xlink:arcrole=\"http://www.xbrl.org/2003/arcrole/parent-child\" xlink:from=\"{xbi.XbrlParentUniqueName}\" xlink:to=\"{xbi.XbrlUniqueName}\" order=\"{orderText(xbi.Order)}\"{preferred}/>");
                         }
