@@ -250,7 +250,7 @@ namespace Evnevo.FRInfoProcessor
         }
 
         /// <summary>
-        /// 小文字にしてから正規表記の比較
+        /// 大文字小文字を無視して正規表記の比較
         /// </summary>
         /// <param name="self"></param>
         /// <param name="pare"></param>
@@ -258,7 +258,7 @@ namespace Evnevo.FRInfoProcessor
         public static bool RegexMatchLow(this string self, string pare)
         {
             // A null pattern makes Regex.IsMatch throw ArgumentNullException.
-            return Regex.IsMatch(self.ToLower(), pare?.ToLower());
+            return Regex.IsMatch(self, pare, RegexOptions.IgnoreCase);
         }
 
 

@@ -113,6 +113,13 @@ namespace Evnevo.FRInfoProcessor
                 //ログ出力出力先指定
                 Logging.SetSourceLevel(SourceLevels.Off);
 
+                //失敗した前回のInitのログ出力ハンドラを解放
+                if (_traceListener != null)
+                {
+                    Logging.RemoveListener(_traceListener);
+                    _traceListener.Dispose();
+                }
+
                 // The log path is built from the Symbol set by SetInfo, so SetInfo must run first,
                 // e.g. <Personal folder>\Evnevo\<Symbol>\FRInfoProcessorTraceLog.txt.
                 var trl = new MyTraceListener(Path.Combine(

@@ -73,9 +73,16 @@ namespace Evnevo.Tests
             Assert.Equal(new[] { 13000000m, -500000m, 2000000m, 1500000m, 3000000m, 16000000m },
                 new[] { last.Zenki, last.HendoAry[0], last.HendoAry[1], last.TokiJunRieki, last.HendoTotal, last.Kimatsu });
             Assert.Equal(DeSSType.JyunshisanTotal, last.GetSSTypeFromSectionName());
+            Assert.True("A1".RegexMatchLow(@"^\D\d$"));
             Assert.Equal("任意積立金", holder.cmninfo.ItemNameAry[9]);
             Assert.Equal("新株の発行", holder.cmninfo.JiyuNameAry[1]);
             Assert.False(holder.cmninfo.UseSokyu);
+
+            // [Jiyuu] 内の空行は読み飛ばす
+            string blank = TestSupport.Modified("kab.ini", s => s.Replace("[Jiyuu]\r\n", "[Jiyuu]\r\n\r\n"));
+            Assert.Equal(FRICResultCode.Success, holder.Load(blank));
+            Assert.Equal(15, holder.list.Count);
+            Assert.Equal("新株の発行", holder.cmninfo.JiyuNameAry[1]);
         }
 
         [Fact]

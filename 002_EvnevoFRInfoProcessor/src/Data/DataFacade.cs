@@ -286,7 +286,7 @@ namespace Evnevo.FRInfoProcessor.Data
             }
 
             //変動Orderでソート
-            tmpList.Sort( (a, b) => a.Order < b.Order ? -1 : 1 );
+            tmpList.Sort( (a, b) => a.Order.CompareTo( b.Order ) );
 
             //NormalizedSSInfoに変動事由追加
             foreach( SSSortableHendoList ssl in tmpList ){

@@ -85,10 +85,10 @@ namespace Evnevo.FRInfoProcessor.Data
                 {
                     JiyuNameOther = src.Substring(src.IndexOf("=") + 1);
                 }
-                else
+                else if (src.StartsWith("Jiyuu"))
                 {
-                    // Any other key in this section is read as a numbered reason, again from the
-                    // two characters before "=".
+                    // Any other Jiyuu key is read as a numbered reason, again from the two
+                    // characters before "="; blank and other lines are skipped.
                     no = src.Substring(src.IndexOf("=") - 2, 2).ToInt();
                     if (0 < no && no <= JiyuNameAry.Length)
                     {

@@ -72,8 +72,9 @@ namespace Evnevo.FRInfoProcessor.Data
                     }
                     else
                     {
-                        // A data line before any header reaches this branch with cinfo still null.
-                        cinfo.SetValue(hlstr, line);
+                        // A line before any header reaches this branch with cinfo still null and is
+                        // skipped.
+                        cinfo?.SetValue(hlstr, line);
                     }
                 }
                 // 最終セクションの情報を格納
@@ -132,15 +133,15 @@ namespace Evnevo.FRInfoProcessor.Data
 
                 foreach (decimal hjy in ss.HendoAry)
                 {
-                    // The cast to int drops any fractional part, so the dump may not match the
+                    // Truncate drops any fractional part, so the dump may not match the
                     // stored decimal exactly.
-                    int hjyi = (int)hjy;
+                    decimal hjyi = decimal.Truncate(hjy);
                     f = string.Join(",", new[] { "    変動事由：", hjyi.ToString() });
                     File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
                 }
                 foreach (decimal sjy in ss.SokyuAry)
                 {
-                    int sjyi = (int)sjy;
+                    decimal sjyi = decimal.Truncate(sjy);
                     f = string.Join(",", new[] { "    遡及事由：", sjyi.ToString() });
                     File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
                 }

@@ -277,7 +277,7 @@ namespace Evnevo.FRInfoProcessor.Dlg
         /// <param name="e"></param>
         private void btPath_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
+            using FolderBrowserDialog dlg = new FolderBrowserDialog();
             dlg.Description = "フォルダの参照";
             dlg.ShowNewFolderButton = true;
 

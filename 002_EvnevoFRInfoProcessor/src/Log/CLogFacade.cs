@@ -103,7 +103,7 @@ namespace Evnevo.FRInfoProcessor.Log {
                     _cls = null;
                 }
             }
-            return true;
+            return _cls != null;
         }
         /// <summary>
         /// Log関連の初期化処理が成功しているか否か。

@@ -92,6 +92,7 @@ namespace Evnevo.FRInfoProcessor.Log {
             // The file write happens under the lock, but the bridge call runs outside it, so
             // bridge latency does not block file writers.
             Write($"{message + Environment.NewLine}");
+            NeedIndent = true;
             // Only WriteLine reaches the bridge; plain Write calls are written to the file only.
             CLogFacade.Inst.AddTraceLog(message);
         }
