@@ -544,15 +544,15 @@ namespace Evnevo.FRInfoProcessor.Data
     /// </summary>
     private void mdSub_UpdateXbrlOrder( )
     {
-      int tmpt1;
-      double xbrlorder, theporder, theoorder;
+      int masterIndex, stepDigits;
+      double orderStep, lowerOrder, upperOrder;
       bool EnterThen;
       string prevParentUniqueName;
 
       prevParentUniqueName = string.Empty;
-      xbrlorder = (double)0;
-      theporder = (double)0;
-      theoorder = (double)0;
+      orderStep = (double)0;
+      lowerOrder = (double)0;
+      upperOrder = (double)0;
 
       //SrAcc科目の連番管理用。
       //親GUID：最終order、を保持
@@ -571,21 +571,21 @@ namespace Evnevo.FRInfoProcessor.Data
           } else {
 
             EnterThen = false;
-            tmpt1 = -1;
+            masterIndex = -1;
 
             //条件分岐
             if( !xbi.XbrlParentUniqueName.StartsWith( "SrAcc" ) ){
               //SrAcc以外はマスタから探す。
-              tmpt1 = getIndexFromMasterInfoList(
+              masterIndex = getIndexFromMasterInfoList(
                   xbi.ReportType
                 , xbi.UniqueName );
             }
 
-            if( 0 <= tmpt1 ){
+            if( 0 <= masterIndex ){
 
               //リストにあった場合(XBRL出力順はマスタそのまま)
 
-              MasterInfo mi = _masterinfos.list[tmpt1];
+              MasterInfo mi = _masterinfos.list[masterIndex];
               // For SS opening and closing rows the master order is replaced by fixed slots 1 and
               // 3, so each section shows opening first and closing last.
               if( xbi.ReportType == (int)DeReportType.SS ){
@@ -647,49 +647,49 @@ namespace Evnevo.FRInfoProcessor.Data
                 //親差分の先頭である
 
                 prevParentUniqueName = xbi.XbrlParentUniqueName;
-                xbrlorder = (double)0;
-                theporder = (double)0;
-                theoorder = (double)0;
+                orderStep = (double)0;
+                lowerOrder = (double)0;
+                upperOrder = (double)0;
 
-                int tmpt2 = -1;   //親科目のxbrl位置
-                int tmpt3 = -1;   //親科目のマスタ位置
-                int tmpt4 = -1;   //親科目範囲の終了マスタ位置
-                int tmpt5 = -1;   //親科目範囲の終了xbrl位置
-                int tmpt6 = -1;   //前側基準科目のマスタ位置
-                int tmpt7 = -1;   //後側基準科目のマスタ位置
-                int tmpt8 = 0;    //基準科目間の同階層xbrl科目数
-                int tmpt9 = -1;   //前側基準科目のxbrl位置
-                int tmpt10 = -1;  //後側基準科目のxbrl位置
-                int tmpt11 = -1;  //マスタ上で親が同じ最終位置
+                int parentXbrlIndex = -1;               //親科目のxbrl位置
+                int parentMasterIndex = -1;             //親科目のマスタ位置
+                int parentMasterEnd = -1;               //親科目範囲の終了マスタ位置
+                int parentXbrlEnd = -1;                 //親科目範囲の終了xbrl位置
+                int prevAnchorMasterIndex = -1;         //前側基準科目のマスタ位置
+                int nextAnchorMasterIndex = -1;         //後側基準科目のマスタ位置
+                int siblingCount = 0;                   //基準科目間の同階層xbrl科目数
+                int prevAnchorXbrlIndex = -1;           //前側基準科目のxbrl位置
+                int nextAnchorXbrlIndex = -1;           //後側基準科目のxbrl位置
+                int lastSiblingMasterIndex = -1;        //マスタ上で親が同じ最終位置
 
                 // Search backward only: the parent is expected before its children in the output
                 // list.
                 for( int i = myselfIndex - 1 ; 0 <= i ; i-- ){
                   if( _xbrlinfos.list[i].XbrlUniqueName.EqualsLow( prevParentUniqueName ) ){
-                    tmpt2 = i;
+                    parentXbrlIndex = i;
                     break;
                   }
                 }
 
-                tmpt3 = getIndexFromMasterInfoList(
+                parentMasterIndex = getIndexFromMasterInfoList(
                     xbi.ReportType
                   , prevParentUniqueName );
 
-                if( tmpt2 < 0 || tmpt3 < 0 ){
+                if( parentXbrlIndex < 0 || parentMasterIndex < 0 ){
                   throw new Exception( "order算出失敗：親科目不明" );
                 }
 
-                tmpt4 = -1;
-                if( _masterinfos.list.Count <= tmpt3 + 1 ){
+                parentMasterEnd = -1;
+                if( _masterinfos.list.Count <= parentMasterIndex + 1 ){
                   //最終要素になるまで
 
-                  tmpt4 = _masterinfos.list.Count - 1;
-                } else if( _masterinfos.list[tmpt3].ParentUniqueName.Length <= 0 ){
+                  parentMasterEnd = _masterinfos.list.Count - 1;
+                } else if( _masterinfos.list[parentMasterIndex].ParentUniqueName.Length <= 0 ){
                   //親科目がroot
 
-                  MasterInfo tmpMI = _masterinfos.list[tmpt3];
-                  for( int i = tmpt3 + 1 ; i < _masterinfos.list.Count ; i++ ){
-                    tmpt4 = i;   //  tmpt3!=i
+                  MasterInfo tmpMI = _masterinfos.list[parentMasterIndex];
+                  for( int i = parentMasterIndex + 1 ; i < _masterinfos.list.Count ; i++ ){
+                    parentMasterEnd = i;   //  parentMasterIndex!=i
                     MasterInfo tmpMI2 = _masterinfos.list[i];
                     if( tmpMI.LineageToReportType()
                       != tmpMI2.LineageToReportType() ){
@@ -699,9 +699,9 @@ namespace Evnevo.FRInfoProcessor.Data
                   }
                 } else {
 
-                  MasterInfo tmpMI = _masterinfos.list[tmpt3];
-                  for( int i = tmpt3 + 1 ; i < _masterinfos.list.Count ; i++ ){
-                    tmpt4 = i;   //  tmpt3!=i
+                  MasterInfo tmpMI = _masterinfos.list[parentMasterIndex];
+                  for( int i = parentMasterIndex + 1 ; i < _masterinfos.list.Count ; i++ ){
+                    parentMasterEnd = i;   //  parentMasterIndex!=i
                     MasterInfo tmpMI2 = _masterinfos.list[i];
                     if( tmpMI.LineageToReportType()
                         != tmpMI2.LineageToReportType()
@@ -714,17 +714,17 @@ namespace Evnevo.FRInfoProcessor.Data
                   }
                 }
 
-                tmpt5 = -1;
+                parentXbrlEnd = -1;
                 if( _xbrlinfos.list.Count <= myselfIndex + 1 ){
                   //最終要素になるまで
 
-                  tmpt5 = _xbrlinfos.list.Count - 1;
-                } else if( _xbrlinfos.list[tmpt2].XbrlParentUniqueName.Length <= 0 ){
+                  parentXbrlEnd = _xbrlinfos.list.Count - 1;
+                } else if( _xbrlinfos.list[parentXbrlIndex].XbrlParentUniqueName.Length <= 0 ){
                   //親科目がroot
 
-                  XbrlInfo tmpXmi = _xbrlinfos.list[tmpt2];
-                  for( int i = tmpt2 + 1 ; i < _xbrlinfos.list.Count ; i++ ){
-                    tmpt5 = i;   //  tmpt2!=i
+                  XbrlInfo tmpXmi = _xbrlinfos.list[parentXbrlIndex];
+                  for( int i = parentXbrlIndex + 1 ; i < _xbrlinfos.list.Count ; i++ ){
+                    parentXbrlEnd = i;   //  parentXbrlIndex!=i
                     XbrlInfo tmpXmi2 = _xbrlinfos.list[i];
                     if( tmpXmi.ReportType != tmpXmi2.ReportType ){
                       //帳票変わる(yes)
@@ -732,13 +732,13 @@ namespace Evnevo.FRInfoProcessor.Data
                     }
                   }
                 } else {
-                  XbrlInfo tmpXmi = _xbrlinfos.list[tmpt2];
+                  XbrlInfo tmpXmi = _xbrlinfos.list[parentXbrlIndex];
                   EnterThen = false;
-                  for( int i = tmpt2 + 1 ; i < _xbrlinfos.list.Count ; i++ ){
+                  for( int i = parentXbrlIndex + 1 ; i < _xbrlinfos.list.Count ; i++ ){
                     XbrlInfo tmpXmi2 = _xbrlinfos.list[i];
                     if( tmpXmi2.XbrlParentUniqueName.EqualsLow( prevParentUniqueName ) ){
                       EnterThen = true;
-                      tmpt5 = i;
+                      parentXbrlEnd = i;
                     }
 
                     if( EnterThen
@@ -753,15 +753,15 @@ namespace Evnevo.FRInfoProcessor.Data
                   }
                   // When the range ends on a child of this parent, it is widened by one so the
                   // upper-bound loops, which exclude their end, still include that last child.
-                  if( 0 < tmpt5 ){
-                    if( _xbrlinfos.list[tmpt5].XbrlParentUniqueName
+                  if( 0 < parentXbrlEnd ){
+                    if( _xbrlinfos.list[parentXbrlEnd].XbrlParentUniqueName
                         .EqualsLow( prevParentUniqueName ) ){
                       //子科目が末尾なら末尾要素+1までを範囲とします。
 
                       //最終要素になるまで
-                      tmpt5 =
-                        _xbrlinfos.list.Count <= tmpt5 + 1 ?
-                        _xbrlinfos.list.Count - 1 : tmpt5 + 1;
+                      parentXbrlEnd =
+                        _xbrlinfos.list.Count <= parentXbrlEnd + 1 ?
+                        _xbrlinfos.list.Count - 1 : parentXbrlEnd + 1;
                     }
                   }
                 }
@@ -769,181 +769,182 @@ namespace Evnevo.FRInfoProcessor.Data
                 // The output range must reach at least this item and the master range must start
                 // at or after the parent, otherwise the later index loops would run over the wrong
                 // span.
-                if( tmpt5 < 0 || tmpt5 < myselfIndex || tmpt4 < 0 || tmpt4 < tmpt3 ){
+                if( parentXbrlEnd < 0 || parentXbrlEnd < myselfIndex
+                 || parentMasterEnd < 0 || parentMasterEnd < parentMasterIndex ){
                   throw new Exception( "order算出失敗：階層範囲不明" );
                 }
 
                 //マスタ上で親が同じ科目の最終位置
-                for( int i = tmpt3 + 1 ; i < tmpt4 ; i++ ){
+                for( int i = parentMasterIndex + 1 ; i < parentMasterEnd ; i++ ){
                   if( _masterinfos.list[i].ParentUniqueName
                       .EqualsLow( prevParentUniqueName ) ){
-                    tmpt11 = i;
+                    lastSiblingMasterIndex = i;
                   }
                 }
                 // The master has no child of this parent, so the items are numbered from 1 with an
                 // open upper bound of 9999999.
-                if( tmpt11 < 0 ){
+                if( lastSiblingMasterIndex < 0 ){
                   //マスタに親と同じ階層がないなら最初に表示させる
-                  xbrlorder = (double)1;
-                  theporder = (double)0;
-                  theoorder = (double)9999999;
+                  orderStep = (double)1;
+                  lowerOrder = (double)0;
+                  upperOrder = (double)9999999;
                 } else {
 
                   //自科目以前
                   for( int i = myselfIndex - 1 ; 0 <= i ; i-- ){
-                    if( tmpt2 == i ){
+                    if( parentXbrlIndex == i ){
                       break;
                     }
                     if( _xbrlinfos.list[i].XbrlParentUniqueName
                         .EqualsLow( prevParentUniqueName ) ){
-                      tmpt6 = getIndexFromMasterInfoList(
+                      prevAnchorMasterIndex = getIndexFromMasterInfoList(
                           _xbrlinfos.list[i].ReportType
                         , _xbrlinfos.list[i].UniqueName
-                        , tmpt3 + 1
-                        , tmpt4 );
-                      if( 0 <= tmpt6 ){
-                        tmpt9 = i;
+                        , parentMasterIndex + 1
+                        , parentMasterEnd );
+                      if( 0 <= prevAnchorMasterIndex ){
+                        prevAnchorXbrlIndex = i;
                         break;
                       }
                     }
                   }
 
                   //自科目以降
-                  for( int i = myselfIndex + 1 ; i < tmpt5 ; i++ ){
-                    tmpt7 = getIndexFromMasterInfoList(
+                  for( int i = myselfIndex + 1 ; i < parentXbrlEnd ; i++ ){
+                    nextAnchorMasterIndex = getIndexFromMasterInfoList(
                         _xbrlinfos.list[i].ReportType
                       , _xbrlinfos.list[i].UniqueName
-                      , tmpt3 + 1
-                      , tmpt4 );
-                    if( 0 <= tmpt7 ){
+                      , parentMasterIndex + 1
+                      , parentMasterEnd );
+                    if( 0 <= nextAnchorMasterIndex ){
                       if( _xbrlinfos.list[i].XbrlParentUniqueName
                           .EqualsLow( prevParentUniqueName ) ){
-                        tmpt10 = i;
+                        nextAnchorXbrlIndex = i;
                         break;
                       }
-                      tmpt7 = -1;   //親が異なる場合はリセット
+                      nextAnchorMasterIndex = -1;   //親が異なる場合はリセット
                     }
                   }
 
                   // With no anchor on either side in the output list, the last child of the parent
                   // in the master becomes the preceding anchor.
-                  if( tmpt6 < 0 && tmpt7 < 0 ){
+                  if( prevAnchorMasterIndex < 0 && nextAnchorMasterIndex < 0 ){
                     //前後とも基準科目なしの場合はマスタ上の最終位置を基準とする
-                    tmpt6 = tmpt11;
-                  } else if( tmpt6 < 0 && 0 < tmpt7 ){
+                    prevAnchorMasterIndex = lastSiblingMasterIndex;
+                  } else if( prevAnchorMasterIndex < 0 && 0 < nextAnchorMasterIndex ){
                     //前側基準科目をマスタから補完
-                    for( int i = tmpt7 - 1 ; tmpt3 < i ; i-- ){
+                    for( int i = nextAnchorMasterIndex - 1 ; parentMasterIndex < i ; i-- ){
                       if( _masterinfos.list[i].ParentUniqueName
                           .EqualsLow( prevParentUniqueName ) ){
-                        tmpt6 = i;
+                        prevAnchorMasterIndex = i;
                         break;
                       }
                     }
-                  } else if( 0 < tmpt6 && tmpt7 < 0 ){
+                  } else if( 0 < prevAnchorMasterIndex && nextAnchorMasterIndex < 0 ){
                     //後側基準科目をマスタから補完
-                    for( int i = tmpt6 + 1 ; i < tmpt4 ; i++ ){
+                    for( int i = prevAnchorMasterIndex + 1 ; i < parentMasterEnd ; i++ ){
                       if( _masterinfos.list[i].ParentUniqueName
                           .EqualsLow( prevParentUniqueName ) ){
-                        tmpt7 = i;
+                        nextAnchorMasterIndex = i;
                         break;
                       }
                     }
                   }
 
                   /* 基準科目間の同じ階層のxbrl数確認 */
-                  int tmpt12 = tmpt9 < 0 ? tmpt2 : tmpt9;
-                  int tmpt13 = tmpt10 < 0 ? tmpt5 : tmpt10;
-                  tmpt8 = 0;
-                  for( int i = tmpt12 + 1 ; i < tmpt13 ; i++ ){
+                  int countFrom = prevAnchorXbrlIndex < 0 ? parentXbrlIndex : prevAnchorXbrlIndex;
+                  int countTo = nextAnchorXbrlIndex < 0 ? parentXbrlEnd : nextAnchorXbrlIndex;
+                  siblingCount = 0;
+                  for( int i = countFrom + 1 ; i < countTo ; i++ ){
                     if( _xbrlinfos.list[i].XbrlParentUniqueName
                         .EqualsLow( prevParentUniqueName ) ){
-                      tmpt8++;
+                      siblingCount++;
                     }
                   } 
 
                   /* 基準科目のマスタ位置検証及びorder値決定 */
-                  if( tmpt6 < 0 && tmpt7 < 0 ){
+                  if( prevAnchorMasterIndex < 0 && nextAnchorMasterIndex < 0 ){
                     throw new Exception( "order算出失敗：基準科目特定不能" );
-                  } else if( 0 < tmpt6 && tmpt7 < 0 ){
-                    theporder = _masterinfos.list[tmpt6].Order;
-                    // With only a preceding anchor, the step is 10^-digits(tmpt8) above it, so
-                    // tmpt8 siblings fit without reaching the next whole slot. Example: anchor 5
-                    // with 3 items gives step 0.1 and orders 5.1, 5.2, 5.3, upper bound 5.4.
-                    xbrlorder = Convert.ToDouble(
+                  } else if( 0 < prevAnchorMasterIndex && nextAnchorMasterIndex < 0 ){
+                    lowerOrder = _masterinfos.list[prevAnchorMasterIndex].Order;
+                    // With only a preceding anchor, the step is 10^-digits(siblingCount) above it, so
+                    // siblingCount siblings fit without reaching the next whole slot. Example:
+                    // anchor 5 with 3 items gives step 0.1 and orders 5.1, 5.2, 5.3, upper bound 5.4.
+                    orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                        Math.Pow( 0.1, (double)DataExtentions.GetDigit( tmpt8 ) ) ) );
-                    theoorder = DataExtentions.AddOverDecimal( theporder
-                        , DataExtentions.MulOverDecimal( xbrlorder , tmpt8 + 1 ) );
-                  } else if( tmpt6 < 0 && 0 < tmpt7 ) {
-                    theoorder = _masterinfos.list[tmpt7].Order;
-                    tmpt1 = DataExtentions.GetDigit( tmpt8 );
+                        Math.Pow( 0.1, (double)DataExtentions.GetDigit( siblingCount ) ) ) );
+                    upperOrder = DataExtentions.AddOverDecimal( lowerOrder
+                        , DataExtentions.MulOverDecimal( orderStep , siblingCount + 1 ) );
+                  } else if( prevAnchorMasterIndex < 0 && 0 < nextAnchorMasterIndex ) {
+                    upperOrder = _masterinfos.list[nextAnchorMasterIndex].Order;
+                    stepDigits = DataExtentions.GetDigit( siblingCount );
 
-                    // When a following anchor exists but going back tmpt8+1 steps would reach zero
-                    // or below, the step is made smaller by the anchor's own decimal places plus
+                    // When a following anchor exists but going back siblingCount+1 steps would reach
+                    // zero or below, the step is made smaller by the anchor's own decimal places plus
                     // the item-count digits, so every order stays positive.
-                    if( DataExtentions.SubOverDecimal( theoorder
+                    if( DataExtentions.SubOverDecimal( upperOrder
                         , DataExtentions.MulOverDecimal(
                             Convert.ToDouble( Convert.ToDecimal(
                                   Math.Pow(
-                                    0.1 , (double)tmpt1 )
-                                  ) ) , tmpt8 + 1 ) ) <= 0 ){
-                      tmpt1 = DataExtentions.GetAfterDecimalPointDigit( theoorder )
-                          + DataExtentions.GetDigit( tmpt8 );
+                                    0.1 , (double)stepDigits )
+                                  ) ) , siblingCount + 1 ) ) <= 0 ){
+                      stepDigits = DataExtentions.GetAfterDecimalPointDigit( upperOrder )
+                          + DataExtentions.GetDigit( siblingCount );
                     }
 
-                    xbrlorder = Convert.ToDouble(
+                    orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                          Math.Pow( 0.1 , (double)tmpt1 ) ) );
-                    theporder = DataExtentions.SubOverDecimal( theoorder
-                        , DataExtentions.MulOverDecimal( xbrlorder , tmpt8 + 1 ) );
+                          Math.Pow( 0.1 , (double)stepDigits ) ) );
+                    lowerOrder = DataExtentions.SubOverDecimal( upperOrder
+                        , DataExtentions.MulOverDecimal( orderStep , siblingCount + 1 ) );
                   } else {
-                    theporder = _masterinfos.list[tmpt6].Order;
-                    theoorder = _masterinfos.list[tmpt7].Order;
+                    lowerOrder = _masterinfos.list[prevAnchorMasterIndex].Order;
+                    upperOrder = _masterinfos.list[nextAnchorMasterIndex].Order;
 
-                    tmpt1 = DataExtentions.GetDigit( tmpt8 );
-                    xbrlorder = Convert.ToDouble(
+                    stepDigits = DataExtentions.GetDigit( siblingCount );
+                    orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                          Math.Pow( 0.1 , (double)tmpt1 ) ) );
-                    if( xbrlorder == (double)0
+                          Math.Pow( 0.1 , (double)stepDigits ) ) );
+                    if( orderStep == (double)0
                       ||
-                        Convert.ToDecimal( theoorder )
-                        <= Convert.ToDecimal( theporder ) ){
+                        Convert.ToDecimal( upperOrder )
+                        <= Convert.ToDecimal( lowerOrder ) ){
                       throw new Exception(
                           "order算出失敗：挿入位置又は間隔算定不能" );
                     }
 
-                    // Widen the step one decimal place at a time until the last of the tmpt8+1
-                    // slots stays below the following anchor. Example: anchors 3 and 3.05 with 2
-                    // items start at step 0.1 (3.3 >= 3.05), then 0.01 (3.03 < 3.05), giving 3.01
-                    // and 3.02.
+                    // Widen the step one decimal place at a time until the last of the
+                    // siblingCount+1 slots stays below the following anchor. Example: anchors 3 and
+                    // 3.05 with 2 items start at step 0.1 (3.3 >= 3.05), then 0.01 (3.03 < 3.05),
+                    // giving 3.01 and 3.02.
                     while( DataExtentions.AddOverDecimal(
-                              theporder
+                              lowerOrder
                             , DataExtentions.MulOverDecimal(
-                                  xbrlorder , tmpt8 + 1 ) )
-                         >= theoorder ){
-                      tmpt1++;
-                      xbrlorder = Convert.ToDouble(
+                                  orderStep , siblingCount + 1 ) )
+                         >= upperOrder ){
+                      stepDigits++;
+                      orderStep = Convert.ToDouble(
                           Convert.ToDecimal(
-                            Math.Pow( 0.1 , (double)tmpt1 ) ) );
+                            Math.Pow( 0.1 , (double)stepDigits ) ) );
                     }
                   }
                 }
               }
 
               xbi.Order = DataExtentions.AddOverDecimal(
-                  theporder , xbrlorder );
+                  lowerOrder , orderStep );
 
               // If adding the step would reach the following anchor, the value is taken from
               // IncrementPlusDigitConsiderMargin between the two bounds so the order stays below
               // it.
-              if( theoorder <= xbi.Order ){
+              if( upperOrder <= xbi.Order ){
                 xbi.Order = DataExtentions.IncrementPlusDigitConsiderMargin(
-                    theporder , theoorder );
+                    lowerOrder , upperOrder );
               }
 
               // The next sibling under the same parent starts from this order, so consecutive
               // items step upward from the previous result instead of from the anchor.
-              theporder = xbi.Order;
+              lowerOrder = xbi.Order;
 
               //算定後orderの小数以下桁数を検証
               if( 5 < DataExtentions.GetAfterDecimalPointDigit( xbi.Order ) ){
@@ -1102,21 +1103,21 @@ namespace Evnevo.FRInfoProcessor.Data
 
       //合計を基準に紐づいている科目かどうか。
       //金額は非0
-      bool tmpb;
+      bool linked;
       foreach( SumInfo smi in _suminfos.list ){
         // Only Kind 0 sums with a non-zero amount are checked for a linked account definition.
         if( smi.Kind == 0 && smi.Amount != (decimal)0 ){
 
-          tmpb = false;
+          linked = false;
           foreach( DskInfo dmi in _dskinfos.list ){
             if( smi.Code == dmi.LinkedKmkCode ){
               //hit
-              tmpb = true;
+              linked = true;
               break;
             }
           }
 
-          if( !tmpb ){
+          if( !linked ){
             hitcnt++;
             // Only the first unlinked code and name are returned; hitcnt counts them all.
             if( hitcnt == 1 ){
