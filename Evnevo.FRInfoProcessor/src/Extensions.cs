@@ -168,7 +168,7 @@ namespace Evnevo.FRInfoProcessor
                 decisionNum_2 = 0;
 
                 //Shift-JISに変換
-                bytes = s_jisEncoding.GetBytes(String.Format("{0}", targetChar));
+                bytes = s_jisEncoding.GetBytes(targetChar.ToString());
 
                 //変換後のByte数が２バイト以外は対象外
                 byteNum = bytes.Length;
@@ -189,17 +189,17 @@ namespace Evnevo.FRInfoProcessor
                     decisionNum_1 = (decisionNum_1 * 256) + decisionNum_2;
 
                     //許可する文字コードの範囲に含まれてる場合のみ残す
-                    if ((Convert.ToInt32(33106) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33109))
-                    || (Convert.ToInt32(33111) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33112))
-                    || (Convert.ToInt32(33114) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33115))
-                    || (Convert.ToInt32(33439) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33521))
-                    || (Convert.ToInt32(33600) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33686))
-                    || (Convert.ToInt32(33695) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33718))
-                    || (Convert.ToInt32(33727) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33750))
-                    || (Convert.ToInt32(33856) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33888))
-                    || (Convert.ToInt32(33904) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(33937))
-                    || (Convert.ToInt32(34961) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(39026))
-                    || (Convert.ToInt32(39071) <= decisionNum_1 && decisionNum_1 <= Convert.ToInt32(60068)))
+                    if ((33106 <= decisionNum_1 && decisionNum_1 <= 33109)
+                    || (33111 <= decisionNum_1 && decisionNum_1 <= 33112)
+                    || (33114 <= decisionNum_1 && decisionNum_1 <= 33115)
+                    || (33439 <= decisionNum_1 && decisionNum_1 <= 33521)
+                    || (33600 <= decisionNum_1 && decisionNum_1 <= 33686)
+                    || (33695 <= decisionNum_1 && decisionNum_1 <= 33718)
+                    || (33727 <= decisionNum_1 && decisionNum_1 <= 33750)
+                    || (33856 <= decisionNum_1 && decisionNum_1 <= 33888)
+                    || (33904 <= decisionNum_1 && decisionNum_1 <= 33937)
+                    || (34961 <= decisionNum_1 && decisionNum_1 <= 39026)
+                    || (39071 <= decisionNum_1 && decisionNum_1 <= 60068))
                     {
                         // The code is the lead byte times 256 plus the trail byte, e.g. 0x88 0x9F
                         // gives 136*256+159 = 34975, which lies in the 34961 to 39026 range and is
@@ -246,7 +246,7 @@ namespace Evnevo.FRInfoProcessor
             // Only width is ignored, so full-width "ＡＢ" equals "AB" while case and kana type still
             // matter; the result depends on the current culture.
             return CultureInfo.CurrentCulture.CompareInfo.Compare(
-                self, pare, CompareOptions.IgnoreWidth) == 0; ;
+                self, pare, CompareOptions.IgnoreWidth) == 0;
         }
 
         /// <summary>

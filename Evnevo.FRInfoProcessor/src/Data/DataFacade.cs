@@ -95,7 +95,7 @@ namespace Evnevo.FRInfoProcessor.Data
           if( dski.MasterCode != 0 ){
             foreach( MasterInfo m in _masterinfos.list ){
               if( dski.MasterCode == m.MasterCode ){
-                tmp.Abst = m.Abst == 0 ? false : true;
+                tmp.Abst = m.Abst != 0;
                 tmp.Order = m.Order;
                 break;
               }
@@ -221,7 +221,7 @@ namespace Evnevo.FRInfoProcessor.Data
 
               //作成
               SSSortableHendoList tmpSSL = new SSSortableHendoList();
-              tmpSSL.Order = (double)-1;
+              tmpSSL.Order = -1;
               tmpSSL.UniqueName = string.Empty;
               tmpSSL.BaseCaption = string.Empty;
               tmpSSL.Caption = string.Empty;
@@ -276,7 +276,7 @@ namespace Evnevo.FRInfoProcessor.Data
                      + ssi.SectionName.Replace( "[" , "" ).Replace( "]" , "" )
                      + j.ToString();
                 tmpSSL.Caption = _ssinfos.cmninfo.JiyuNameAry[j];
-                tmpSSL.Order = (double)( 10000 + j );
+                tmpSSL.Order = 10000 + j;
               }
               tmpSSL.BaseCaption = _ssinfos.cmninfo.JiyuNameAry[j];
               tmpSSL.Amount = ssi.HendoAry[j];
@@ -522,7 +522,7 @@ namespace Evnevo.FRInfoProcessor.Data
               }
 
               xtmp.ClassCaption = m.ClassCaption;
-              xtmp.Abst = m.Abst == 0 ? false : true;
+              xtmp.Abst = m.Abst != 0;
               xtmp.Order = m.Order;
               break;
             }
@@ -550,9 +550,9 @@ namespace Evnevo.FRInfoProcessor.Data
       string prevParentUniqueName;
 
       prevParentUniqueName = string.Empty;
-      orderStep = (double)0;
-      lowerOrder = (double)0;
-      upperOrder = (double)0;
+      orderStep = 0;
+      lowerOrder = 0;
+      upperOrder = 0;
 
       //SrAcc科目の連番管理用。
       //親GUID：最終order、を保持
@@ -594,7 +594,7 @@ namespace Evnevo.FRInfoProcessor.Data
                   //期首期末は固定順
 
                   xbi.Order = ( xbi.NssiSubType == (int)DeSSSubType.ZenkiAmount ?
-                      (double)1 : (double)3 );
+                      1 : 3 );
                 } else {
                   xbi.Order = mi.Order;
                 }
@@ -618,11 +618,11 @@ namespace Evnevo.FRInfoProcessor.Data
                 //期首、変動見出し、期末は固定順
 
                 xbi.Order = xbi.NssiSubType == (int)DeSSSubType.ZenkiAmount ?
-                    (double)1 : xbi.NssiSubType == (int)DeSSSubType.HendoTitle ?
-                    (double)2 : (double)3;
+                    1 : xbi.NssiSubType == (int)DeSSSubType.HendoTitle ?
+                    2 : 3;
                 EnterThen = true;
               } else if( !guidHyuji_orderSeeds.ContainsKey( xbi.XbrlParentGID ) ){
-                xbi.Order = (double)1;
+                xbi.Order = 1;
                 guidHyuji_orderSeeds.Add( xbi.XbrlParentGID , xbi.Order );
                 EnterThen = true;
               } else {
@@ -647,9 +647,9 @@ namespace Evnevo.FRInfoProcessor.Data
                 //親差分の先頭である
 
                 prevParentUniqueName = xbi.XbrlParentUniqueName;
-                orderStep = (double)0;
-                lowerOrder = (double)0;
-                upperOrder = (double)0;
+                orderStep = 0;
+                lowerOrder = 0;
+                upperOrder = 0;
 
                 int parentXbrlIndex = -1;               //親科目のxbrl位置
                 int parentMasterIndex = -1;             //親科目のマスタ位置
@@ -785,9 +785,9 @@ namespace Evnevo.FRInfoProcessor.Data
                 // open upper bound of 9999999.
                 if( lastSiblingMasterIndex < 0 ){
                   //マスタに親と同じ階層がないなら最初に表示させる
-                  orderStep = (double)1;
-                  lowerOrder = (double)0;
-                  upperOrder = (double)9999999;
+                  orderStep = 1;
+                  lowerOrder = 0;
+                  upperOrder = 9999999;
                 } else {
 
                   //自科目以前
@@ -872,7 +872,7 @@ namespace Evnevo.FRInfoProcessor.Data
                     // anchor 5 with 3 items gives step 0.1 and orders 5.1, 5.2, 5.3, upper bound 5.4.
                     orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                        Math.Pow( 0.1, (double)DataExtentions.GetDigit( siblingCount ) ) ) );
+                        Math.Pow( 0.1, DataExtentions.GetDigit( siblingCount ) ) ) );
                     upperOrder = DataExtentions.AddOverDecimal( lowerOrder
                         , DataExtentions.MulOverDecimal( orderStep , siblingCount + 1 ) );
                   } else if( prevAnchorMasterIndex < 0 && 0 < nextAnchorMasterIndex ) {
@@ -886,7 +886,7 @@ namespace Evnevo.FRInfoProcessor.Data
                         , DataExtentions.MulOverDecimal(
                             Convert.ToDouble( Convert.ToDecimal(
                                   Math.Pow(
-                                    0.1 , (double)stepDigits )
+                                    0.1 , stepDigits )
                                   ) ) , siblingCount + 1 ) ) <= 0 ){
                       stepDigits = DataExtentions.GetAfterDecimalPointDigit( upperOrder )
                           + DataExtentions.GetDigit( siblingCount );
@@ -894,7 +894,7 @@ namespace Evnevo.FRInfoProcessor.Data
 
                     orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                          Math.Pow( 0.1 , (double)stepDigits ) ) );
+                          Math.Pow( 0.1 , stepDigits ) ) );
                     lowerOrder = DataExtentions.SubOverDecimal( upperOrder
                         , DataExtentions.MulOverDecimal( orderStep , siblingCount + 1 ) );
                   } else {
@@ -904,8 +904,8 @@ namespace Evnevo.FRInfoProcessor.Data
                     stepDigits = DataExtentions.GetDigit( siblingCount );
                     orderStep = Convert.ToDouble(
                         Convert.ToDecimal(
-                          Math.Pow( 0.1 , (double)stepDigits ) ) );
-                    if( orderStep == (double)0
+                          Math.Pow( 0.1 , stepDigits ) ) );
+                    if( orderStep == 0
                       ||
                         Convert.ToDecimal( upperOrder )
                         <= Convert.ToDecimal( lowerOrder ) ){
@@ -925,7 +925,7 @@ namespace Evnevo.FRInfoProcessor.Data
                       stepDigits++;
                       orderStep = Convert.ToDouble(
                           Convert.ToDecimal(
-                            Math.Pow( 0.1 , (double)stepDigits ) ) );
+                            Math.Pow( 0.1 , stepDigits ) ) );
                     }
                   }
                 }
@@ -1106,7 +1106,7 @@ namespace Evnevo.FRInfoProcessor.Data
       bool linked;
       foreach( SumInfo smi in _suminfos.list ){
         // Only Kind 0 sums with a non-zero amount are checked for a linked account definition.
-        if( smi.Kind == 0 && smi.Amount != (decimal)0 ){
+        if( smi.Kind == 0 && smi.Amount != decimal.Zero ){
 
           linked = false;
           foreach( DskInfo dmi in _dskinfos.list ){

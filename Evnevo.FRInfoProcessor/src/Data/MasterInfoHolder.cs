@@ -11,7 +11,7 @@ namespace Evnevo.FRInfoProcessor.Data
     {
         // データ
         /// <summary> 勘定科目情報リスト </summary>
-        public List<MasterInfo>? list;
+        public List<MasterInfo> list;
 
         // メソッド
         /// <summary> コンストラクタ </summary>
@@ -28,7 +28,7 @@ namespace Evnevo.FRInfoProcessor.Data
             {
                 return LogUty.ErrRet(FRICResultCode.ErrParam);
             }
-            StreamReader? sr = null;
+            StreamReader sr = null;
             try
             {
                 sr = new StreamReader(fpath, Encoding.GetEncoding("shift_jis"));
@@ -39,12 +39,12 @@ namespace Evnevo.FRInfoProcessor.Data
                 this.list?.Clear();
                 while (-1 < sr.Peek())
                 {
-                    string? line = sr.ReadLine()!;
+                    string line = sr.ReadLine();
                     // Lines starting with // are treated as comments; every other line, blank ones
                     // included, becomes a MasterInfo.
                     if (!line.StartsWith("//"))
                     {
-                        MasterInfo minfo = new MasterInfo(line!);
+                        MasterInfo minfo = new MasterInfo(line);
                         this.list?.Add(minfo);
                     }
                 }
@@ -68,10 +68,10 @@ namespace Evnevo.FRInfoProcessor.Data
             File.AppendAllText(path, " MasterFile : " + mfpath + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             File.AppendAllText(path, "***************************************************\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             // This requires a prior Load, because list starts as null.
-            foreach (MasterInfo mas in this.list!)
+            foreach (MasterInfo mas in this.list)
             {
-                string? f = string.Join(",", new[] { mas!.MasterCode.ToString(), mas.UniqueName!, mas.ParentUniqueName!, mas.Caption!, mas.ClassCaption!
-                    , mas.Balance.ToString(), mas.ItemType.ToString(), mas.PeriodType.ToString(), mas.Depth.ToString(), mas.Lineage.ToString(), mas.Order.ToString(), mas.Abst.ToString(), mas.OrderType!.ToString() });
+                string f = string.Join(",", new[] { mas.MasterCode.ToString(), mas.UniqueName, mas.ParentUniqueName, mas.Caption, mas.ClassCaption
+                    , mas.Balance.ToString(), mas.ItemType.ToString(), mas.PeriodType.ToString(), mas.Depth.ToString(), mas.Lineage.ToString(), mas.Order.ToString(), mas.Abst.ToString(), mas.OrderType.ToString() });
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             }
 

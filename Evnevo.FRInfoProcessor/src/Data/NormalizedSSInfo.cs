@@ -68,8 +68,8 @@ namespace Evnevo.FRInfoProcessor.Data
                 XbrlCaption = BaseCaption;
                 // Names beginning with "SrAcc" are not standard items, so they count as extended
                 // from the start.
-                IsExtend = BaseUniqueName.StartsWith("SrAcc") ? true : false;
-                IsFixed = (a[4].ToInt() == 1 ? true : false);
+                IsExtend = BaseUniqueName.StartsWith("SrAcc");
+                IsFixed = a[4].ToInt() == 1;
                 Amount = 0.0m;
                 // Enum.Parse throws when the text matches no member of the enum.
                 Type = (DeSSType)Enum.Parse(typeof(DeSSType), a[5]);

@@ -41,7 +41,7 @@ namespace Evnevo.FRInfoProcessor.Data
         {
             if (section.EqualsLow("[BaseInfo]") && src.StartsWith("Use_Sokyu"))
             {
-                UseSokyu = (src.Substring(src.IndexOf("=") + 1).ToInt() == 0 ? false : true);
+                UseSokyu = src.Substring(src.IndexOf("=") + 1).ToInt() != 0;
             }
 
             int no;
@@ -68,7 +68,7 @@ namespace Evnevo.FRInfoProcessor.Data
                     no = src.Substring(src.IndexOf("=") - 2, 2).ToInt();
                     if (0 < no && no <= ItemEnableAry.Length)
                     {
-                        ItemEnableAry[no - 1] = (src.Substring(src.IndexOf("=") + 1).ToInt() == 0 ? false : true);
+                        ItemEnableAry[no - 1] = src.Substring(src.IndexOf("=") + 1).ToInt() != 0;
                     }
                 }
             }

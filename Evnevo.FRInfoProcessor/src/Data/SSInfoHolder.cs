@@ -11,9 +11,9 @@ namespace Evnevo.FRInfoProcessor.Data
     {
         // データ
         /// <summary> 株主資本等変動計算書(共通) </summary>
-        public SSCmnInfo? cmninfo;
+        public SSCmnInfo cmninfo;
         /// <summary> 株主資本等変動計算書(集計) </summary>
-        public List<SSSumInfo>? list;
+        public List<SSSumInfo> list;
 
         // メソッド
         /// <summary> コンストラクタ </summary>
@@ -31,10 +31,10 @@ namespace Evnevo.FRInfoProcessor.Data
             {
                 return LogUty.ErrRet(FRICResultCode.ErrParam);
             }
-            StreamReader? sr = null;
+            StreamReader sr = null;
             string line;
             string hlstr;
-            SSSumInfo? cinfo = null;
+            SSSumInfo cinfo = null;
             try
             {                
                 sr = new StreamReader(fpath, Encoding.GetEncoding("shift_jis"));
@@ -53,7 +53,7 @@ namespace Evnevo.FRInfoProcessor.Data
                 hlstr = string.Empty;
                 while (sr.Peek() > -1)
                 {
-                    line = sr.ReadLine()!;
+                    line = sr.ReadLine();
                     // A line wrapped in brackets starts a new section; the previous section's
                     // record is stored when the next header arrives, the last one after the loop.
                     if(line.StartsWith("[") && line.EndsWith("]"))
@@ -126,7 +126,7 @@ namespace Evnevo.FRInfoProcessor.Data
             File.AppendAllText(path, " 株主資本等変動計算書情報(集計)\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             File.AppendAllText(path, "***************************************************\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             // This requires Load to have run first; list is still null after construction.
-            foreach (SSSumInfo ss in this.list!)
+            foreach (SSSumInfo ss in this.list)
             {
                 f = string.Join(",", new object[] { ss.SectionName, ss.Zenki.ToString(), ss.TokiJunRieki.ToString(), ss.HendoTotal.ToString(), ss.Other.ToString(), ss.Kimatsu.ToString() });
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));

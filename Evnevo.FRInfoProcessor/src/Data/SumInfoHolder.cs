@@ -11,7 +11,7 @@ namespace Evnevo.FRInfoProcessor.Data
     {
         // データ
         /// <summary> 集計情報リスト </summary>
-        public List<SumInfo>? list;
+        public List<SumInfo> list;
 
         // メソッド
         /// <summary> コンストラクタ </summary>
@@ -26,7 +26,7 @@ namespace Evnevo.FRInfoProcessor.Data
             {
                 return LogUty.ErrRet(FRICResultCode.ErrParam);
             }
-            StreamReader? sr = null;
+            StreamReader sr = null;
             try
             {
                 sr = new StreamReader(fpath, System.Text.Encoding.GetEncoding("shift_jis"));
@@ -39,12 +39,12 @@ namespace Evnevo.FRInfoProcessor.Data
                 this.list?.Clear();
                 while (-1 < sr.Peek())
                 {
-                    string? line = sr.ReadLine()!;
+                    string line = sr.ReadLine();
                     // Only lines starting with one of these three tags become records; every other
                     // line is skipped.
                     if (line.StartsWith("[BS_Houkoku]") || line.StartsWith("[PL_Houkoku_withBD]") || line.StartsWith("[Cost]"))
                     {
-                        SumInfo sinfo = new SumInfo(line!);
+                        SumInfo sinfo = new SumInfo(line);
                         this.list?.Add(sinfo);
                     }
                 }
@@ -68,9 +68,9 @@ namespace Evnevo.FRInfoProcessor.Data
             File.AppendAllText(path, " 集計情報\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             File.AppendAllText(path, "***************************************************\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             // This requires a prior Load, because the constructor leaves list null.
-            foreach (SumInfo smi in this.list!)
+            foreach (SumInfo smi in this.list)
             {
-                string? f = string.Join(",", new [] { smi.Code.ToString(), smi.Name!, smi.Amount.ToString(), smi.ReportType.ToString() });
+                string f = string.Join(",", new [] { smi.Code.ToString(), smi.Name, smi.Amount.ToString(), smi.ReportType.ToString() });
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             }
 

@@ -65,7 +65,7 @@ namespace Evnevo.FRInfoProcessor.Data
             this.ItemType = src?.ItemType ?? 0;
             this.PeriodType = src?.PeriodType ?? 0;
             this.Order = 0.0d;
-            this.Abst = (ItemType == 1 ? true : false);
+            this.Abst = ItemType == 1;
             this.Amount = 0.0m;
             this.ReportType = src != null ? (int)src.LineageToReportType() : 0;
             this.IsExtend = false;
@@ -115,7 +115,7 @@ namespace Evnevo.FRInfoProcessor.Data
             {
                 this.ItemType = 1;
             }
-            this.Abst = (ItemType == 1 ? true : false);
+            this.Abst = ItemType == 1;
             this.Amount = src?.Amount ?? 0.0m;
             this.ReportType = 4;
             this.IsExtend = src?.IsExtend ?? false;
@@ -143,7 +143,7 @@ namespace Evnevo.FRInfoProcessor.Data
             // gives 4 and 5000 gives Unknown.
             if (0 < self / 1000 && self / 1000 < 5)
             {
-                return (DeReportType)Enum.Parse(typeof(DeReportType), (self / 1000).ToString());
+                return (DeReportType)(self / 1000);
             }
             return DeReportType.Unknown;
         }

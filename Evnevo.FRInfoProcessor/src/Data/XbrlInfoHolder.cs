@@ -11,7 +11,7 @@ namespace Evnevo.FRInfoProcessor.Data
     {
         // データ
         /// <summary> 最終調整情報リスト </summary>
-        public List<XbrlInfo>? list;
+        public List<XbrlInfo> list;
 
         // メソッド
         /// <summary> コンストラクタ </summary>
@@ -51,7 +51,7 @@ namespace Evnevo.FRInfoProcessor.Data
                     {
                         // Parents match case-insensitively through EqualsLow, and only within the
                         // same report type.
-                        if (xbr.XbrlParentUniqueName!.EqualsLow(pxbr.UniqueName) && xbr.ReportType == pxbr.ReportType)
+                        if (xbr.XbrlParentUniqueName.EqualsLow(pxbr.UniqueName) && xbr.ReportType == pxbr.ReportType)
                         {
                             xbr.XbrlParentGID = pxbr.GID;
                             break;
@@ -70,7 +70,7 @@ namespace Evnevo.FRInfoProcessor.Data
                         {
                             if (xbr.NssiSubType == (int)DeSSSubType.ZenkiAmount || xbr.NssiSubType == (int)DeSSSubType.KimatsuAmount)
                             {
-                                if (xbr!.ParentUniqueName!.EqualsLow(sxbr.ParentUniqueName))
+                                if (xbr.ParentUniqueName.EqualsLow(sxbr.ParentUniqueName))
                                 {
                                     if ((xbr.NssiSubType == (int)DeSSSubType.ZenkiAmount && sxbr.NssiSubType == (int)DeSSSubType.KimatsuAmount) ||
                                         (xbr.NssiSubType == (int)DeSSSubType.KimatsuAmount && sxbr.NssiSubType == (int)DeSSSubType.ZenkiAmount))
@@ -105,7 +105,7 @@ namespace Evnevo.FRInfoProcessor.Data
                 {
                     foreach (XbrlInfo pxbr in tmplist)
                     {
-                        if (xbr.ParentUniqueName!.EqualsLow(pxbr.UniqueName) && xbr.ReportType == pxbr.ReportType)
+                        if (xbr.ParentUniqueName.EqualsLow(pxbr.UniqueName) && xbr.ReportType == pxbr.ReportType)
                         {
                             xbr.XbrlParentUniqueName = pxbr.XbrlUniqueName;
                             xbr.XbrlParentGID = pxbr.GID;
@@ -127,10 +127,10 @@ namespace Evnevo.FRInfoProcessor.Data
             File.AppendAllText(path, "***************************************************\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             File.AppendAllText(path, " 最終調整情報\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             File.AppendAllText(path, "***************************************************\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
-            foreach (XbrlInfo xsi in this.list!)
+            foreach (XbrlInfo xsi in this.list)
             {
-                string? f = string.Join(",", new object[] { xsi.ReportType.ToString(), xsi!.Caption!, "Amt;" + xsi.Amount!.ToString(), "Odr:" + xsi.Order.ToString(), xsi.XbrlUniqueName!
-                    , xsi.XbrlParentUniqueName!, xsi.IsExtend.ToString(), xsi.ClassCaption!, xsi.UniqueName!, xsi.ParentUniqueName!
+                string f = string.Join(",", new object[] { xsi.ReportType.ToString(), xsi.Caption, "Amt;" + xsi.Amount.ToString(), "Odr:" + xsi.Order.ToString(), xsi.XbrlUniqueName
+                    , xsi.XbrlParentUniqueName, xsi.IsExtend.ToString(), xsi.ClassCaption, xsi.UniqueName, xsi.ParentUniqueName
                     , xsi.Balance.ToString(), xsi.ItemType.ToString(), xsi.PeriodType.ToString(), xsi.Abst.ToString(), xsi.OrderType.ToString()});
                 File.AppendAllText(path, f + "\r\n", System.Text.Encoding.GetEncoding("shift_jis"));
             }
