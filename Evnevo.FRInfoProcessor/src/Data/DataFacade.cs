@@ -375,12 +375,12 @@ namespace Evnevo.FRInfoProcessor.Data
         foreach( XbrlInfo xbinfo in _xbrlinfos.list ){
 
           //金額科目の場合に判断
-          if( xbinfo.ItemType == 2
+          if( xbinfo.ItemType == (int)DeItemType.Money
            && !xbinfo.UniqueName.EqualsLow( "jpfr-t-cte_LiabilitiesAndNetAssets" ) ){
 
             // Lineage / 100 == 13 selects the BS net-asset block; for example 1305 / 100 is 13 in
             // integer division.
-            if( xbinfo.ReportType == 1 && xbinfo.Lineage / 100 == 13 ){
+            if( xbinfo.ReportType == (int)DeReportType.BS && xbinfo.Lineage / 100 == 13 ){
               //BSで純資産の場合
 
               EnterIF = false;
@@ -412,7 +412,7 @@ namespace Evnevo.FRInfoProcessor.Data
               if( !EnterIF && xbinfo.Amount != decimal.Zero ){
                 xbinfo.IsExtend = true;
               }
-            } else if( xbinfo.ReportType == 2 && xbinfo.UniqueName.EqualsLow( "jpfr-t-cte_NetIncome" ) ){
+            } else if( xbinfo.ReportType == (int)DeReportType.PL && xbinfo.UniqueName.EqualsLow( "jpfr-t-cte_NetIncome" ) ){
               //PLで当期純利益
 
               EnterIF = false;
@@ -444,7 +444,7 @@ namespace Evnevo.FRInfoProcessor.Data
 
             EnterIF = false;
             foreach( XbrlInfo xbinfo in _xbrlinfos.list ){
-              if( xbinfo.ReportType == 1 ){
+              if( xbinfo.ReportType == (int)DeReportType.BS ){
                 //BS
                 XbrlInfo cltmpxbi = new XbrlInfo( xbinfo );
                 EnterIF = nmlc.CompareAmount( ref cltmpxbi );
@@ -469,7 +469,7 @@ namespace Evnevo.FRInfoProcessor.Data
 
             EnterIF = false;
             foreach( XbrlInfo xbinfo in _xbrlinfos.list ){
-              if( xbinfo.ReportType == 2 ){
+              if( xbinfo.ReportType == (int)DeReportType.PL ){
                 //PL
                 XbrlInfo cltmpxbi = new XbrlInfo( xbinfo );
                 EnterIF = nmlc.CompareAmount( ref cltmpxbi );
@@ -634,7 +634,7 @@ namespace Evnevo.FRInfoProcessor.Data
                 EnterThen = true;
               }
 
-              xbi.OrderType = 2;
+              xbi.OrderType = (int)DeOrderType.FromExtend;
             }
 
             if( !EnterThen ){
@@ -953,7 +953,7 @@ namespace Evnevo.FRInfoProcessor.Data
                   , "算定後orderの小数以下桁数が6桁以上" );
               }
 
-              xbi.OrderType = 2;
+              xbi.OrderType = (int)DeOrderType.FromExtend;
 
               EnterThen = true;
             }
@@ -1242,7 +1242,7 @@ namespace Evnevo.FRInfoProcessor.Data
     }
 
     /// <summary>
-    /// LoadSumFiles must run first. The SS steps run only when SSSumType is not 0; extension
+    /// LoadSumFiles must run first. The SS steps run only when SSSumType is not Year; extension
     /// inheritance runs again after the cross-report comparison so newly switched-on items pass
     /// their flag to their children.
     /// </summary>
@@ -1265,7 +1265,7 @@ namespace Evnevo.FRInfoProcessor.Data
         //DskInfoと結合して、XbrlInfoリストの生成
         mdSub_BsPlCrToXbrl( );
 
-        if( SSSumType != 0 ){
+        if( SSSumType != FRIPKsnPeriodType.Year ){
 
           if( _nmlssinfos == null ){
             _nmlssinfos = new NormalizedSSInfoHolder( );

@@ -94,15 +94,13 @@ namespace Evnevo.FRInfoProcessor.Data
             this.ParentUniqueName = buff[2];
             this.Caption = buff[3];
             this.ClassCaption = buff[4];
-            // In these three code fields, text matching neither resource gives 0. BalanceDR gives
-            // 1 and BalanceCR gives 2. TypeMoney gives 2 and TypeString gives 1. PeriodTypeInstant
-            // gives 1 and PeriodTypeDuration gives 2.
-            this.Balance = buff[5] == DataResources.BalanceDR
-                ? 1 : buff[5] == DataResources.BalanceCR ? 2 : 0;
-            this.ItemType = buff[6] == DataResources.TypeMoney
-                ? 2 : buff[6] == DataResources.TypeString ? 1 : 0;
-            this.PeriodType = buff[7] == DataResources.PeriodTypeInstant
-                ? 1 : buff[7] == DataResources.PeriodTypeDuration ? 2 : 0;
+            // In these three code fields, text matching neither resource gives None.
+            this.Balance = buff[5] == DataResources.BalanceDR ? (int)DeBalance.Debit
+                : buff[5] == DataResources.BalanceCR ? (int)DeBalance.Credit : (int)DeBalance.None;
+            this.ItemType = buff[6] == DataResources.TypeMoney ? (int)DeItemType.Money
+                : buff[6] == DataResources.TypeString ? (int)DeItemType.String : (int)DeItemType.None;
+            this.PeriodType = buff[7] == DataResources.PeriodTypeInstant ? (int)DePeriodType.Instant
+                : buff[7] == DataResources.PeriodTypeDuration ? (int)DePeriodType.Duration : (int)DePeriodType.None;
             this.Depth = buff[8].ToInt();
             this.Lineage = buff[9].ToInt();
             this.Order = buff[10].ToInt().ToDoubleOrder();

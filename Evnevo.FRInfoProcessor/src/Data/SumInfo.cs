@@ -91,22 +91,22 @@ namespace Evnevo.FRInfoProcessor.Data
                 if (src.StartsWith("[BS_Houkoku]"))
                 {
                     // 貸借対照表
-                    this.ReportType = 1;
+                    this.ReportType = (int)DeReportType.BS;
                 }
                 else if (src.StartsWith("[PL_Houkoku_withBD]"))
                 {
                     // 損益計算書 正味財産増減計算書
-                    this.ReportType = 2;
+                    this.ReportType = (int)DeReportType.PL;
                 }
                 else if (src.StartsWith("[Cost]"))
                 {
                     // 費用計算書
-                    this.ReportType = 3;
+                    this.ReportType = (int)DeReportType.CR;
                 }
                 else
                 {
                     // その他
-                    this.ReportType = 0;
+                    this.ReportType = (int)DeReportType.Unknown;
                 }
             }
         }

@@ -24,9 +24,9 @@ namespace Evnevo.FRInfoProcessor.Data
         public decimal Amount { get; set; }
         public int ReportType { get; set; }
         public bool IsExtend { get; set; }
-        public int NssiSubType { get; set; } = -1;
+        public int NssiSubType { get; set; } = (int)DeSSSubType.Unknown;
         public int Lineage { get; set; }
-        public int OrderType { get; set; } = -1;
+        public int OrderType { get; set; } = (int)DeOrderType.Unknown;
 
         public XbrlInfo(XbrlInfo src)
         {
@@ -46,9 +46,9 @@ namespace Evnevo.FRInfoProcessor.Data
             this.Amount = src?.Amount ?? 0.0m;
             this.ReportType = src?.ReportType ?? 0;
             this.IsExtend = src?.IsExtend ?? false;
-            this.NssiSubType = src?.NssiSubType ?? -1;
+            this.NssiSubType = src?.NssiSubType ?? (int)DeSSSubType.Unknown;
             this.Lineage = src?.Lineage ?? 0;
-            this.OrderType = src?.OrderType ?? -1;
+            this.OrderType = src?.OrderType ?? (int)DeOrderType.Unknown;
         }
 
         public XbrlInfo(DskInfo src)
@@ -65,11 +65,11 @@ namespace Evnevo.FRInfoProcessor.Data
             this.ItemType = src?.ItemType ?? 0;
             this.PeriodType = src?.PeriodType ?? 0;
             this.Order = 0.0d;
-            this.Abst = ItemType == 1;
+            this.Abst = ItemType == (int)DeItemType.String;
             this.Amount = 0.0m;
-            this.ReportType = src != null ? (int)src.LineageToReportType() : 0;
+            this.ReportType = src != null ? (int)src.LineageToReportType() : (int)DeReportType.Unknown;
             this.IsExtend = false;
-            this.NssiSubType = -1;
+            this.NssiSubType = (int)DeSSSubType.Unknown;
             this.Lineage = src?.Lineage ?? 0;
 
             // An item counts as extended when its master code is zero or less, or when it has a
@@ -78,7 +78,7 @@ namespace Evnevo.FRInfoProcessor.Data
             {
                 this.IsExtend = true;
             }
-            this.OrderType = -1;
+            this.OrderType = (int)DeOrderType.Unknown;
         }
 
         public XbrlInfo(NormalizedSSInfo src)
@@ -91,39 +91,37 @@ namespace Evnevo.FRInfoProcessor.Data
             this.XbrlParentGID = Guid.Empty;
             this.Caption = src?.XbrlCaption;
             this.ClassCaption = string.Empty;
-            this.Balance = 0;
-            // Opening and closing balances and the standard net income row get Balance 2; other
-            // rows stay at 0.
+            this.Balance = (int)DeBalance.None;
+            // Opening and closing balances and the standard net income row get the credit balance;
+            // other rows stay at None.
             if (src?.SubType == DeSSSubType.ZenkiAmount || 
                 src?.SubType == DeSSSubType.KimatsuAmount ||
                 (Caption.EqualsWOS("当期純利益") && !(UniqueName.StartsWith("SrAcc"))))
             {
-                this.Balance = 2;
+                this.Balance = (int)DeBalance.Credit;
             }
-            this.PeriodType = 1;
-            // Change rows are period items, PeriodType 2; all other rows are instant items,
-            // PeriodType 1.
+            this.PeriodType = (int)DePeriodType.Instant;
+            // Change rows are Duration items; all other rows are Instant items.
             if (src?.SubType == DeSSSubType.HendoTitle || src?.SubType == DeSSSubType.HendoAmount || src?.SubType == DeSSSubType.HendoTotal)
             {
-                this.PeriodType = 2;
+                this.PeriodType = (int)DePeriodType.Duration;
             }
             this.Order = 0.0d;
-            this.ItemType = 2;
-            // Change titles and normal heading rows are abstract, ItemType 1; rows with amounts
-            // are ItemType 2.
+            this.ItemType = (int)DeItemType.Money;
+            // Change titles and normal heading rows are abstract String items; rows with amounts
+            // are Money items.
             if (src?.SubType == DeSSSubType.HendoTitle || src?.SubType == DeSSSubType.Title)
             {
-                this.ItemType = 1;
+                this.ItemType = (int)DeItemType.String;
             }
-            this.Abst = ItemType == 1;
+            this.Abst = ItemType == (int)DeItemType.String;
             this.Amount = src?.Amount ?? 0.0m;
-            this.ReportType = 4;
+            this.ReportType = (int)DeReportType.SS;
             this.IsExtend = src?.IsExtend ?? false;
             this.NssiSubType = (int)(src?.SubType ?? DeSSSubType.Unknown);
-            // Lineage 4000 gives ReportType 4 through ToReportType, the same value set in
-            // ReportType above.
+            // Lineage 4000 gives SS through ToReportType, the same report type set above.
             this.Lineage = 4000;
-            this.OrderType = -1;
+            this.OrderType = (int)DeOrderType.Unknown;
         }
     }
 }

@@ -157,7 +157,7 @@ namespace Evnevo.FRInfoProcessor.Dlg
             }
 
             // 資本等変動計算書
-            if (_baseinfo.SumPeriodType == 0)
+            if (_baseinfo.SumPeriodType == FRIPKsnPeriodType.Year)
             {
                 this.chbSS.Checked = false;
                 this.chbSS.Enabled = false;

@@ -63,32 +63,30 @@ namespace Evnevo.FRInfoProcessor.Msg {
             MessageBoxIcon icon;
             MessageBoxDefaultButton defbtn;
             // The low nibble of Style holds the button set in Win32 MB_* layout; MessageBox has no
-            // Cancel/Try/Continue set, so 0x06 is shown as Abort/Retry/Ignore.
-            switch ((uint)(msgInfo.Style & 0x0000000F)) {
-                case /* MB_OKCANCEL */ 0x01: btn = MessageBoxButtons.OKCancel; break;
-                case /* MB_ABORTRETRYIGNORE */ 0x02:
-                case /* MB_CANCELTRYCONTINUE */ 0x06: btn = MessageBoxButtons.AbortRetryIgnore; break;
-                case /* MB_YESNOCANCEL */ 0x03: btn = MessageBoxButtons.YesNoCancel; break;
-                case /* MB_YESNO */ 0x04: btn = MessageBoxButtons.YesNo; break;
-                case /* MB_RETRYCANCEL */ 0x05: btn = MessageBoxButtons.RetryCancel; break;
+            // Cancel/Try/Continue set, so MB_CANCELTRYCONTINUE is shown as Abort/Retry/Ignore.
+            switch ((MsgStyle)(msgInfo.Style & 0x0000000F)) {
+                case MsgStyle.MB_OKCANCEL: btn = MessageBoxButtons.OKCancel; break;
+                case MsgStyle.MB_ABORTRETRYIGNORE:
+                case MsgStyle.MB_CANCELTRYCONTINUE: btn = MessageBoxButtons.AbortRetryIgnore; break;
+                case MsgStyle.MB_YESNOCANCEL: btn = MessageBoxButtons.YesNoCancel; break;
+                case MsgStyle.MB_YESNO: btn = MessageBoxButtons.YesNo; break;
+                case MsgStyle.MB_RETRYCANCEL: btn = MessageBoxButtons.RetryCancel; break;
                 default: btn = MessageBoxButtons.OK; break;
             }
             // The second nibble selects the icon; any value not listed, including 0, shows the
             // Information icon.
-            switch ((uint)(msgInfo.Style & 0x000000F0)) {
-                case /* MB_ICONHAND(E), MB_ICONSTOP */ 0x10: icon = MessageBoxIcon.Error; break;
-                case /* MB_ICONQUESTION */ 0x20: icon = MessageBoxIcon.Question; break;
-                case /* MB_ICONWARNING, */
-                     /* MB_ICONEXCLAMATION */ 0x30: icon = MessageBoxIcon.Warning; break;
+            switch ((MsgStyle)(msgInfo.Style & 0x000000F0)) {
+                case /* MB_ICONHAND, MB_ICONSTOP */ MsgStyle.MB_ICONERROR: icon = MessageBoxIcon.Error; break;
+                case MsgStyle.MB_ICONQUESTION: icon = MessageBoxIcon.Question; break;
+                case /* MB_ICONWARNING */ MsgStyle.MB_ICONEXCLAMATION: icon = MessageBoxIcon.Warning; break;
                 default:
-                case /* MB_ICONINFORMATION, MB_ICONASTERISK */
-                                              0x40: icon = MessageBoxIcon.Information; break;
+                case /* MB_ICONASTERISK */ MsgStyle.MB_ICONINFORMATION: icon = MessageBoxIcon.Information; break;
             }
             // The third nibble selects the default button, e.g. 0x0121 gives OK/Cancel, Question
             // and Cancel as default.
-            switch ((uint)(msgInfo.Style & 0x00000F00)) {
-                case /* MB_DEFBUTTON2 */ 0x0100: defbtn = MessageBoxDefaultButton.Button2; break;
-                case /* MB_DEFBUTTON3 */ 0x0200: defbtn = MessageBoxDefaultButton.Button3; break;
+            switch ((MsgStyle)(msgInfo.Style & 0x00000F00)) {
+                case MsgStyle.MB_DEFBUTTON2: defbtn = MessageBoxDefaultButton.Button2; break;
+                case MsgStyle.MB_DEFBUTTON3: defbtn = MessageBoxDefaultButton.Button3; break;
                 default: defbtn = MessageBoxDefaultButton.Button1; break;
             }
             // The DialogResult is returned as an int so callers can treat both paths the same way.
