@@ -135,14 +135,14 @@ namespace Evnevo.FRInfoProcessor.Log {
         public void AddTraceLog(string logtxt) {
             // Logging silently does nothing when the bridge assembly cannot be loaded.
             if (!Init()) return;
-            object asm = null;
+            object bridge = null;
             try {
-                asm = Activator.CreateInstance(_cls);
-                if (asm == null) return;
+                bridge = Activator.CreateInstance(_cls);
+                if (bridge == null) return;
                 // Text is sent in chunks of at most 1024 Shift_JIS bytes. Bridge failures are
                 // swallowed so that logging never throws back into the trace listener.
                 foreach (string val in mbStrSplit(logtxt, 1024)) {
-                    ((dynamic)asm).AddMsgLogHasMsgQuery(EnvFacade.Inst.InterEnv.Serial, $"OutputCls-{EnvFacade.Inst.InterEnv.ProductSymbol}", 0, val);
+                    ((dynamic)bridge).AddMsgLogHasMsgQuery(EnvFacade.Inst.InterEnv.Serial, $"OutputCls-{EnvFacade.Inst.InterEnv.ProductSymbol}", 0, val);
                 }
             } catch {
             }
@@ -153,11 +153,11 @@ namespace Evnevo.FRInfoProcessor.Log {
         public void Term() {
             // Term never triggers a load; it runs only if Init succeeded before.
             if (_asm == null || _mod == null || _cls == null) return;
-            object asm = null;
+            object bridge = null;
             try {
-                asm = Activator.CreateInstance(_cls);
-                if (asm == null) return;
-                ((dynamic)asm).Terminal();
+                bridge = Activator.CreateInstance(_cls);
+                if (bridge == null) return;
+                ((dynamic)bridge).Terminal();
             } catch {
                 ;
             }

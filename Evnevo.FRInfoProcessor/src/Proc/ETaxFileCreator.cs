@@ -109,7 +109,7 @@ namespace Evnevo.FRInfoProcessor.Proc
                 }
 
                 //税勘定科目が未連携のままトレーラまで到達した科目がないかチェック
-                ret = _datafacade.CheckLonelyKmkExist(out long n, out int lastLevel, out string kmkName);
+                ret = _datafacade.CheckLonelyKmkExist(out long n, out int kmkCode, out string kmkName);
                 if (ret != FRICResultCode.Success)
                 {
                     return LogUty.ErrRet(ret);
@@ -123,7 +123,7 @@ namespace Evnevo.FRInfoProcessor.Proc
                         kmkName += "　など";
                     }
 
-                    _ = MsgFacade.DispMsg(EnvFacade.Inst.InterEnv.ParentHwnd, "ERRMSG_FRIP_NOTKSKAMOKULINKED", lastLevel, kmkName);
+                    _ = MsgFacade.DispMsg(EnvFacade.Inst.InterEnv.ParentHwnd, "ERRMSG_FRIP_NOTKSKAMOKULINKED", kmkCode, kmkName);
 
                     return FRICResultCode.Cancel;
                 }
