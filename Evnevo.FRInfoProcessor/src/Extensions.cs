@@ -160,7 +160,6 @@ namespace Evnevo.FRInfoProcessor
             StringBuilder rebuildStr;
 
             rebuildStr = new StringBuilder();
-            rebuildStr.Clear();
 
             foreach (char targetChar in self)
             {

@@ -557,7 +557,6 @@ namespace Evnevo.FRInfoProcessor.Data
       //SrAcc科目の連番管理用。
       //親GUID：最終order、を保持
       Dictionary< Guid, double > guidHyuji_orderSeeds = new Dictionary< Guid, double >( );
-      guidHyuji_orderSeeds.Clear( );
 
       try{
         // Items are processed in list order, and later calculations read earlier items'

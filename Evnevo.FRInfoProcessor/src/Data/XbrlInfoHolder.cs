@@ -20,7 +20,6 @@ namespace Evnevo.FRInfoProcessor.Data
             // Unlike the other holders, this list exists from construction on, so
             // SetXbrlUniqueNames can run before anything is added.
             this.list = new List<XbrlInfo>();
-            this.list.Clear();
         }
         /// <summary> e-Tax用のユニーク名を作成する </summary>
         public FRICResultCode SetXbrlUniqueNames()
@@ -32,7 +31,6 @@ namespace Evnevo.FRInfoProcessor.Data
             }
 
             List<XbrlInfo> tmplist = new List<XbrlInfo>();
-            tmplist.Clear();
 
             try
             {
